@@ -53,7 +53,6 @@ Vector2 normal = new Vector2(-1, 0);
 scene.Wall(normal);
 Console.WriteLine($"wall: normal {normal} targetDir {enemy.targetDir}");
 
-Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
 while (true)
 {
     List<GameObject> made = scene.Hit("Player", 5, new Vector2(10, 0));
@@ -63,7 +62,7 @@ while (true)
         return 0;
     }
     Step();
-    Console.WriteLine($"hit: hp {enemy.hp} velocity {body.velocity} colour {enemy.currentSprite.color} animator speed {scene.animator.speed}");
+    Console.WriteLine($"hit: hp {enemy.hp} velocity {enemy.rb.velocity} colour {enemy.currentSprite.color} animator speed {scene.animator.speed}");
     while (enemy.hitIndicated) Step();
     Console.WriteLine($"flash over: colour {enemy.currentSprite.color} animator speed {scene.animator.speed}");
 }
