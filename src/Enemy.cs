@@ -48,6 +48,7 @@ public class Enemy : MonoBehaviour {
 
     public Player player;
     private Animator _animator;
+    private bool dead;
 
     public enum shootingTypes {
         directions,
@@ -718,11 +719,11 @@ public class Enemy : MonoBehaviour {
             // Knockback follows the direction the bullet was travelling, scaled by the player's
             // knockBack stat.
             rb.AddForce(new Vector2(other.GetComponent<Rigidbody2D>().velocity.normalized.x, other.GetComponent<Rigidbody2D>().velocity.normalized.y) * PlayerState.Instance.localPlayerData.knockBack);
-            if (hp <= 0)
+            if (hp <= 0 && !dead)
             {
-                // The kill count and GUI are updated before Destroy. Destroy takes effect at the
-                // end of the frame, so a second trigger in the same frame could count the kill
-                // again.
+                // Destroy takes effect at the end of the frame, so a second trigger in the same
+                // frame still reaches this method; dead lets only the first count the kill.
+                dead = true;
                 gc.enemyCount++;
                 GameGUI.Instance.SetMagText();
                 GameObject bla = Instantiate(boxParticle, transform.position, Quaternion.identity);
