@@ -266,12 +266,12 @@ public class Enemy : MonoBehaviour {
 
     private void RandomizeTimeToNextShot()
     {
-        timeToShot = (float)Random.Range(minFireRate, maxFireRate);
+        timeToShot = Random.Range(minFireRate, maxFireRate);
     }
 
     private void RandomizeTimeToNextAction()
     {
-        timeToAction = (float)Random.Range(minActionTime, maxActionTime);
+        timeToAction = Random.Range(minActionTime, maxActionTime);
     }
 
 
@@ -520,13 +520,13 @@ public class Enemy : MonoBehaviour {
                         }
                         break;
                     case directionsTypes.fourAxis:
-                        GameObject bullet5 = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+                        GameObject bullet5 = Instantiate(bullet, transform.position, Quaternion.identity);
                         bullet5.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 1) * bulletSpeed);
-                        bullet5 = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+                        bullet5 = Instantiate(bullet, transform.position, Quaternion.identity);
                         bullet5.GetComponent<Rigidbody2D>().AddForce(new Vector2(1, 0) * bulletSpeed * 1.5f);
-                        bullet5 = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+                        bullet5 = Instantiate(bullet, transform.position, Quaternion.identity);
                         bullet5.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, -1) * bulletSpeed * 1.5f);
-                        bullet5 = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+                        bullet5 = Instantiate(bullet, transform.position, Quaternion.identity);
                         bullet5.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1, 0) * bulletSpeed * 1.5f);
                         break;
                     case directionsTypes.X:
@@ -718,7 +718,7 @@ public class Enemy : MonoBehaviour {
             hp -= other.gameObject.GetComponent<Bullet>().dmg;
             // Knockback follows the direction the bullet was travelling, scaled by the player's
             // knockBack stat.
-            rb.AddForce(new Vector2(other.GetComponent<Rigidbody2D>().velocity.normalized.x, other.GetComponent<Rigidbody2D>().velocity.normalized.y) * PlayerState.Instance.localPlayerData.knockBack);
+            rb.AddForce(other.GetComponent<Rigidbody2D>().velocity.normalized * PlayerState.Instance.localPlayerData.knockBack);
             if (hp <= 0 && !dead)
             {
                 // Destroy takes effect at the end of the frame, so a second trigger in the same
@@ -726,7 +726,7 @@ public class Enemy : MonoBehaviour {
                 dead = true;
                 gc.enemyCount++;
                 GameGUI.Instance.SetMagText();
-                GameObject bla = Instantiate(boxParticle, transform.position, Quaternion.identity);
+                Instantiate(boxParticle, transform.position, Quaternion.identity);
                 Destroy(gameObject);
             }
             // This also runs on the killing hit, because Destroy does not stop the method.
