@@ -249,9 +249,7 @@ public class Enemy : MonoBehaviour {
     {
         // Int Random.Range(0, 2) yields only 0 or 1, so case 2 is never reached and
         // axisPenetrations is never chosen here.
-        int temp = Random.Range(0, 2);
-
-        switch (temp) {
+        switch (Random.Range(0, 2)) {
             case 0:
                 sType = shootingTypes.directions;
             break;
@@ -423,22 +421,22 @@ public class Enemy : MonoBehaviour {
                 switch (dType)
                 {
                     case directionsTypes.oneRandomAxis:
-                        int temp = Random.Range(0, 4);
-                        if (temp == 0)
+                        int axis = Random.Range(0, 4);
+                        if (axis == 0)
                         {
                             // Bullets spawn 0.8 units out from the centre, presumably to clear the
                             // enemy's own collider. fourAxis spawns at the centre instead.
                             GameObject bullet1 = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y + .8f, transform.position.z), Quaternion.identity);
                             bullet1.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 1) * bulletSpeed);
                         }
-                        else if (temp == 1)
+                        else if (axis == 1)
                         {
                             GameObject bullet1 = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y - .8f, transform.position.z), Quaternion.identity);
                             // Every direction except straight up gets 1.5 × bulletSpeed. Diagonals
                             // get (±1, ±1) × bulletSpeed, which has a magnitude of about 1.41.
                             bullet1.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, -1) * bulletSpeed * 1.5f);
                         }
-                        else if (temp == 2)
+                        else if (axis == 2)
                         {
                             GameObject bullet1 = Instantiate(bullet, new Vector3(transform.position.x - .8f, transform.position.y, transform.position.z), Quaternion.identity);
                             bullet1.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1, 0) * bulletSpeed * 1.5f);
@@ -503,8 +501,7 @@ public class Enemy : MonoBehaviour {
                         }
                         break;
                     case directionsTypes.twoShotRandomAxis:
-                        int temp1 = Random.Range(0, 2);
-                        if (temp1 == 1)
+                        if (Random.Range(0, 2) == 1)
                         {
                             GameObject bullet4 = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y + .8f, transform.position.z), Quaternion.identity);
                             bullet4.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 1) * bulletSpeed);
@@ -565,32 +562,32 @@ public class Enemy : MonoBehaviour {
                 // ±20°, ±30°. For example, 3 bullets fly at −10°, 0° and +10°.
                 if (bulletAmount == 1)
                 {
-                    Vector3 temp2 = (player.transform.position - transform.position).normalized;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    Vector3 direction = (player.transform.position - transform.position).normalized;
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                 }
                 else if (bulletAmount == 2)
                 {
-                    Vector3 temp2 = (player.transform.position - transform.position).normalized;
-                    Vector3 twoBulletTemp = temp2;
+                    Vector3 direction = (player.transform.position - transform.position).normalized;
+                    Vector3 twoBulletTemp = direction;
                     // Rotating about Vector3.back keeps the vector in the XY plane. The negative
                     // angle here turns it the opposite way to the positive one.
-                    temp2 = Quaternion.AngleAxis(5f * -1, Vector3.back) * temp2;
+                    direction = Quaternion.AngleAxis(5f * -1, Vector3.back) * direction;
                     twoBulletTemp = Quaternion.AngleAxis(5f * 1, Vector3.back) * twoBulletTemp;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + twoBulletTemp * .8f, Quaternion.identity);
                     bullet8.GetComponent<Rigidbody2D>().AddForce(twoBulletTemp * bulletSpeed);
                 }
                 else if (bulletAmount == 3)
                 {
-                    Vector3 temp2 = (player.transform.position - transform.position).normalized;
-                    Vector3 twoBulletTemp = temp2;
-                    Vector3 threeBulletTemp = temp2;
-                    temp2 = Quaternion.AngleAxis(10f * -1, Vector3.back) * temp2;
+                    Vector3 direction = (player.transform.position - transform.position).normalized;
+                    Vector3 twoBulletTemp = direction;
+                    Vector3 threeBulletTemp = direction;
+                    direction = Quaternion.AngleAxis(10f * -1, Vector3.back) * direction;
                     twoBulletTemp = Quaternion.AngleAxis(10f * 1, Vector3.back) * twoBulletTemp;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + twoBulletTemp * .8f, Quaternion.identity);
                     bullet8.GetComponent<Rigidbody2D>().AddForce(twoBulletTemp * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + threeBulletTemp * .8f, Quaternion.identity);
@@ -598,16 +595,16 @@ public class Enemy : MonoBehaviour {
                 }
                 else if (bulletAmount == 4)
                 {
-                    Vector3 temp2 = (player.transform.position - transform.position).normalized;
-                    Vector3 twoBulletTemp = temp2;
-                    Vector3 threeBulletTemp = temp2;
-                    Vector3 fourBulletTemp = temp2;
-                    temp2 = Quaternion.AngleAxis(5f * -1, Vector3.back) * temp2;
+                    Vector3 direction = (player.transform.position - transform.position).normalized;
+                    Vector3 twoBulletTemp = direction;
+                    Vector3 threeBulletTemp = direction;
+                    Vector3 fourBulletTemp = direction;
+                    direction = Quaternion.AngleAxis(5f * -1, Vector3.back) * direction;
                     twoBulletTemp = Quaternion.AngleAxis(5f * 1, Vector3.back) * twoBulletTemp;
                     threeBulletTemp = Quaternion.AngleAxis(15f * 1, Vector3.back) * threeBulletTemp;
                     fourBulletTemp = Quaternion.AngleAxis(15f * -1, Vector3.back) * fourBulletTemp;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + twoBulletTemp * .8f, Quaternion.identity);
                     bullet8.GetComponent<Rigidbody2D>().AddForce(twoBulletTemp * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + threeBulletTemp * .8f, Quaternion.identity);
@@ -617,17 +614,17 @@ public class Enemy : MonoBehaviour {
                 }
                 else if (bulletAmount == 5)
                 {
-                    Vector3 temp2 = (player.transform.position - transform.position).normalized;
-                    Vector3 twoBulletTemp = temp2;
-                    Vector3 threeBulletTemp = temp2;
-                    Vector3 fourBulletTemp = temp2;
-                    Vector3 fiveBulletTemp = temp2;
-                    temp2 = Quaternion.AngleAxis(10f * -1, Vector3.back) * temp2;
+                    Vector3 direction = (player.transform.position - transform.position).normalized;
+                    Vector3 twoBulletTemp = direction;
+                    Vector3 threeBulletTemp = direction;
+                    Vector3 fourBulletTemp = direction;
+                    Vector3 fiveBulletTemp = direction;
+                    direction = Quaternion.AngleAxis(10f * -1, Vector3.back) * direction;
                     twoBulletTemp = Quaternion.AngleAxis(10f * 1, Vector3.back) * twoBulletTemp;
                     threeBulletTemp = Quaternion.AngleAxis(20f * 1, Vector3.back) * threeBulletTemp;
                     fourBulletTemp = Quaternion.AngleAxis(20f * -1, Vector3.back) * fourBulletTemp;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + twoBulletTemp * .8f, Quaternion.identity);
                     bullet8.GetComponent<Rigidbody2D>().AddForce(twoBulletTemp * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + threeBulletTemp * .8f, Quaternion.identity);
@@ -639,20 +636,20 @@ public class Enemy : MonoBehaviour {
                 }
                 else if (bulletAmount == 6)
                 {
-                    Vector3 temp2 = (player.transform.position - transform.position).normalized;
-                    Vector3 twoBulletTemp = temp2;
-                    Vector3 threeBulletTemp = temp2;
-                    Vector3 fourBulletTemp = temp2;
-                    Vector3 fiveBulletTemp = temp2;
-                    Vector3 sixBulletTemp = temp2;
-                    temp2 = Quaternion.AngleAxis(5f * -1, Vector3.back) * temp2;
+                    Vector3 direction = (player.transform.position - transform.position).normalized;
+                    Vector3 twoBulletTemp = direction;
+                    Vector3 threeBulletTemp = direction;
+                    Vector3 fourBulletTemp = direction;
+                    Vector3 fiveBulletTemp = direction;
+                    Vector3 sixBulletTemp = direction;
+                    direction = Quaternion.AngleAxis(5f * -1, Vector3.back) * direction;
                     twoBulletTemp = Quaternion.AngleAxis(5f * 1, Vector3.back) * twoBulletTemp;
                     threeBulletTemp = Quaternion.AngleAxis(15f * 1, Vector3.back) * threeBulletTemp;
                     fourBulletTemp = Quaternion.AngleAxis(15f * -1, Vector3.back) * fourBulletTemp;
                     fiveBulletTemp = Quaternion.AngleAxis(25f * 1, Vector3.back) * fiveBulletTemp;
                     sixBulletTemp = Quaternion.AngleAxis(25f * -1, Vector3.back) * sixBulletTemp;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + twoBulletTemp * .8f, Quaternion.identity);
                     bullet8.GetComponent<Rigidbody2D>().AddForce(twoBulletTemp * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + threeBulletTemp * .8f, Quaternion.identity);
@@ -666,21 +663,21 @@ public class Enemy : MonoBehaviour {
                 }
                 else
                 {
-                    Vector3 temp2 = (player.transform.position - transform.position).normalized;
-                    Vector3 twoBulletTemp = temp2;
-                    Vector3 threeBulletTemp = temp2;
-                    Vector3 fourBulletTemp = temp2;
-                    Vector3 fiveBulletTemp = temp2;
-                    Vector3 sixBulletTemp = temp2;
-                    Vector3 sevenBulletTemp = temp2;
-                    temp2 = Quaternion.AngleAxis(10f * -1, Vector3.back) * temp2;
+                    Vector3 direction = (player.transform.position - transform.position).normalized;
+                    Vector3 twoBulletTemp = direction;
+                    Vector3 threeBulletTemp = direction;
+                    Vector3 fourBulletTemp = direction;
+                    Vector3 fiveBulletTemp = direction;
+                    Vector3 sixBulletTemp = direction;
+                    Vector3 sevenBulletTemp = direction;
+                    direction = Quaternion.AngleAxis(10f * -1, Vector3.back) * direction;
                     twoBulletTemp = Quaternion.AngleAxis(10f * 1, Vector3.back) * twoBulletTemp;
                     threeBulletTemp = Quaternion.AngleAxis(20f * 1, Vector3.back) * threeBulletTemp;
                     fourBulletTemp = Quaternion.AngleAxis(20f * -1, Vector3.back) * fourBulletTemp;
                     fiveBulletTemp = Quaternion.AngleAxis(30f * 1, Vector3.back) * fiveBulletTemp;
                     sixBulletTemp = Quaternion.AngleAxis(30f * -1, Vector3.back) * sixBulletTemp;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + twoBulletTemp * .8f, Quaternion.identity);
                     bullet8.GetComponent<Rigidbody2D>().AddForce(twoBulletTemp * bulletSpeed);
                     bullet8 = Instantiate(bullet, transform.position + threeBulletTemp * .8f, Quaternion.identity);
@@ -701,9 +698,9 @@ public class Enemy : MonoBehaviour {
                 {
                     // If both components are exactly 0, normalized gives zero and that bullet
                     // spawns at the centre with no force.
-                    Vector3 temp2 = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f).normalized;
-                    GameObject bullet8 = Instantiate(bullet, transform.position + temp2 * .8f, Quaternion.identity);
-                    bullet8.GetComponent<Rigidbody2D>().AddForce(temp2 * bulletSpeed);
+                    Vector3 direction = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f).normalized;
+                    GameObject bullet8 = Instantiate(bullet, transform.position + direction * .8f, Quaternion.identity);
+                    bullet8.GetComponent<Rigidbody2D>().AddForce(direction * bulletSpeed);
                 }
                 break;
         }
