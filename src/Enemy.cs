@@ -83,13 +83,13 @@ public class Enemy : MonoBehaviour {
         targetingBouncer
     };
 
-    private float minX = -1;
-    private float maxX = 1;
     /// <summary>
     /// minX/maxX/minY/maxY bound the random components of the next direction in Action. The
     /// collision handlers narrow one side to 0 so the new direction points away from a wall, then
     /// reset all four to ±1.
     /// </summary>
+    private float minX = -1;
+    private float maxX = 1;
     private float minY = -1;
     private float maxY = 1;
 
