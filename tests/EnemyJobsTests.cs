@@ -7,7 +7,7 @@ using Xunit;
 // The engine's scene is static: one test at a time, each from a new ExampleScene.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test for each job in shared/JOBS.md, through the example's scene.</summary>
+/// <summary>One test for each job of the enemy, through the example's scene.</summary>
 public class EnemyJobsTests {
 
     /// <summary>The example's scene with the enemy's inspector values changed, after Awake and Start.</summary>
